@@ -82,8 +82,6 @@ public class GameMgr : MonoBehaviour {
     {
         chutrial = new chutrialMgr();
 
-        SingletonMonoBehaviour<TutrialMgr>.Instance.resetStep();
-
         isfreerun = false;
 
         isStart = true;
@@ -739,7 +737,7 @@ public class GameMgr : MonoBehaviour {
 
         if(pl.terrainid == 0 && !isfreerun && isRaceStart)
         {
-            SingletonMonoBehaviour<TutrialMgr>.Instance.MgrTutrial(pl.courceid);
+            ChutrialOrder(pl.courceid);
         }
 
         unityPlayerMove.instance.Move(mgr.data.sizex  * tzoom,mgr.data.sizey  * tzoom);
@@ -994,8 +992,6 @@ public class GameMgr : MonoBehaviour {
          mgr.DestroyObj();
 
          Destroy(mgr);
-
-         SingletonMonoBehaviour<TutrialMgr>.Instance.vanishWindow();
 
          PlayerBackCam.instance.GetComponent<Camera>().rect = new Rect(0, 0, 1, 1);
 

@@ -1,0 +1,12 @@
+// Stand-in for Unity's Component.
+namespace UnityEngine;
+
+public class Component : Object {
+    public GameObject gameObject { get; internal set; }
+
+    public Transform transform => gameObject.transform;
+
+    public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+    internal virtual Component Copy() => (Component)MemberwiseClone();
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UI Image.
+namespace UnityEngine.UI;
+
+public class Image : Component {
+    public Sprite sprite;
+    public Color color = Color.white;
+}
