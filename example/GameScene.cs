@@ -107,7 +107,8 @@ public class GameScene {
         foreach (string text in Texts(true)) s.AppendLine("  " + text);
         if (game.distanceSlider.gameObject.activeInHierarchy) s.AppendLine($"  slider {game.distanceSlider.value:0.00}");
         RectTransform icon = game.playericon;
-        s.AppendLine("  map: " + (!game.MapWindow.activeSelf ? "hidden" : icon.anchoredPosition.x < 0 ? "shown, place hidden"
+        // The game parks the icon at (-300, -300), off the map, while the place is hidden.
+        s.AppendLine("  map: " + (!game.MapWindow.activeSelf ? "hidden" : icon.anchoredPosition.x <= -300 ? "shown, place hidden"
             : $"shown, you at cell ({icon.anchoredPosition.x / 2},{icon.anchoredPosition.y / 2}), turned {game.maptex.GetComponent<RectTransform>().rotation.eulerAngles.z:0}"));
         s.AppendLine("  menu tab: " + (tab.activeSelf ? "shown" : "hidden"));
         Vector3 p = player.transform.position;
