@@ -30,8 +30,6 @@ public class GameObject : Object {
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-    public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
-
     /// <summary>A Transform added replaces the one the object has, as a RectTransform does in Unity.</summary>
     internal Component Add(Component c) {
         c.gameObject = this;
