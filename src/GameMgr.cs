@@ -98,9 +98,7 @@ public class GameMgr : MonoBehaviour {
 
         sData.postnum = Master.ist.CourseData[terrainid].CorsePostLis[courceid].postPos.Count;
 
-        // Terrain height is scaled by 100 here but by 128 for checkpoints and the tutorial panel,
-        // so the player starts at a different height than those objects.
-        Player.transform.position = new Vector3(sData.pos[0].x * tzoom, mgr.GetHeight((int)sData.pos[0].x,(int)sData.pos[0].y) * 100f, sData.pos[0].y * tzoom);
+        Player.transform.position = new Vector3(sData.pos[0].x * tzoom, mgr.GetHeight((int)sData.pos[0].x,(int)sData.pos[0].y) * 128f, sData.pos[0].y * tzoom);
 
 
         postObj = new List<GameObject>();
@@ -559,7 +557,7 @@ public class GameMgr : MonoBehaviour {
 
         lineObj = new List<GameObject>();
 
-        Player.transform.position = new Vector3(0f * tzoom, mgr.GetHeight(0,0) * 100f, 0f * tzoom);
+        Player.transform.position = new Vector3(0f * tzoom, mgr.GetHeight(0,0) * 128f, 0f * tzoom);
 
         Cmap = new Displaytexture();
 

@@ -171,9 +171,9 @@ public class Generator : MonoBehaviour {
         //생성될 땅의 재질을 미리배치함
         setGroundTexture(ref data.tData);
         //진짜 텍스쳐를 바닥이 삽입
-        float[,,] splatmap = new float[data.sizey, data.sizey, 4];
+        float[,,] splatmap = new float[data.sizey, data.sizex, 4];
         for (int i = 0; i < data.sizey; i++) {
-            for (int j = 0; j < data.sizey; j++) {
+            for (int j = 0; j < data.sizex; j++) {
 
                 if (TexcolorMap[i, j] == MapColor.c_black) {
                     splatmap[i, j, 3] = 1;
@@ -404,10 +404,8 @@ public class Generator : MonoBehaviour {
         //잔디 모델의 크기값 조절
         grass.minWidth = 0.62f * gscale;
         grass.maxWidth = 1.29f * gscale;
-        grass.maxHeight = 0.47f * gscale;
-        // minHeight is larger than maxHeight here, so the pair is reversed relative to the width
-        // range.
-        grass.minHeight = 0.94f * gscale;
+        grass.maxHeight = 0.94f * gscale;
+        grass.minHeight = 0.47f * gscale;
         grass.noiseSpread = 0.5f;
         //잔디 색상 조절
         grass.healthyColor = new Color(1, 1, 1);

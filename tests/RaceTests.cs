@@ -6,6 +6,12 @@ using Xunit;
 public class RaceTests {
     [Fact]
     public void RaceBuildsTheCourseCountsDownAndStartsTheClock() {
+        // The player starts on the ground of the start cell, as the checkpoints stand on it.
+        GameScene start = new GameScene();
+        start.game.StartGame(0, 2);
+        Vector3 at = start.player.transform.position;
+        Assert.InRange(at.y - start.game.Target.SampleHeight(at), 0, 1);
+
         GameScene scene = new GameScene();
         string screen = scene.Do("race 0 2");
         Assert.Contains("menu tab: hidden", screen);
