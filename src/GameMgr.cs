@@ -107,9 +107,9 @@ public class GameMgr : MonoBehaviour {
 
         lineObj = new List<GameObject>();
 
-        GameObject obj2 = (GameObject)Instantiate(Resources.Load ("Prefabs/triangle") ,maptex.GetComponent<RectTransform>());
+        GameObject triangle = (GameObject)Instantiate(Resources.Load ("Prefabs/triangle") ,maptex.GetComponent<RectTransform>());
 
-        obj2.GetComponent<RectTransform>().anchoredPosition = GetViewPos(sData.pos[0].x,sData.pos[0].y);
+        triangle.GetComponent<RectTransform>().anchoredPosition = GetViewPos(sData.pos[0].x,sData.pos[0].y);
             
             // The start triangle points toward checkpoint 1, so a course needs at least two
             // positions.
@@ -117,9 +117,9 @@ public class GameMgr : MonoBehaviour {
 
             angle = angle * (180.0f / Mathf.PI);
 
-            obj2.GetComponent<RectTransform>().Rotate(new Vector3(0, 0, 1), angle);
+            triangle.GetComponent<RectTransform>().Rotate(new Vector3(0, 0, 1), angle);
 
-            circleObj.Add(obj2);
+            circleObj.Add(triangle);
 
         // Index 0 is the start, which is drawn as the triangle above. Every later index gets a
         // checkpoint, and the last index is the goal.
@@ -160,15 +160,15 @@ public class GameMgr : MonoBehaviour {
                     
                     lineAngle = lineAngle * (180.0f / Mathf.PI);
 
-                    GameObject lineObj2 = (GameObject)Instantiate(Resources.Load ("Prefabs/line") ,maptex.GetComponent<RectTransform>());
+                    GameObject line = (GameObject)Instantiate(Resources.Load ("Prefabs/line") ,maptex.GetComponent<RectTransform>());
 
-                    lineObj2.GetComponent<RectTransform>().anchoredPosition = GetViewPos((sData.pos[i].x + sData.pos[i - 1].x) / 2.0f, (sData.pos[i].y + sData.pos[i - 1].y) / 2.0f);
+                    line.GetComponent<RectTransform>().anchoredPosition = GetViewPos((sData.pos[i].x + sData.pos[i - 1].x) / 2.0f, (sData.pos[i].y + sData.pos[i - 1].y) / 2.0f);
 
-                    lineObj2.GetComponent<RectTransform>().localScale = new Vector2(lineDistance / 2.0f - 9,1+0.3f);
+                    line.GetComponent<RectTransform>().localScale = new Vector2(lineDistance / 2.0f - 9,1+0.3f);
                     
-                    lineObj2.GetComponent<RectTransform>().Rotate(new Vector3(0, 0, 1), lineAngle);
+                    line.GetComponent<RectTransform>().Rotate(new Vector3(0, 0, 1), lineAngle);
                     
-                    lineObj.Add(lineObj2);
+                    lineObj.Add(line);
 
                 }
             }
@@ -201,45 +201,45 @@ public class GameMgr : MonoBehaviour {
     /// </summary>
     void setChutrialObj(int courceid)
     {
-        Vector3 iw = new Vector3(0.0f,-190f , 0.0f);
+        Vector3 panelRotation = new Vector3(0.0f,-190f , 0.0f);
         
-        float rot = 2.4f;
+        float panelX = 2.4f;
 
-        float rot2 = 5f;
+        float panelZ = 5f;
 
         if(courceid == 1)
         {
-            rot = 202.4f;
-            rot2 = 53f;
+            panelX = 202.4f;
+            panelZ = 53f;
         }
 
         if(courceid == 2)
         {
-            rot = 242.4f;
-            rot2 = 83f;
+            panelX = 242.4f;
+            panelZ = 83f;
         }
 
         if(courceid == 3)
         {
-            rot = 32.4f;
-            rot2 = 207f;
+            panelX = 32.4f;
+            panelZ = 207f;
         }
 
-        Texture aaa = Resources.Load("Textures/ChutrialTexture/Chut" + courceid) as Texture;
+        Texture panelTexture = Resources.Load("Textures/ChutrialTexture/Chut" + courceid) as Texture;
 
         // The panel's world position is converted back to a terrain cell to read the ground height
         // under it.
-        int xx = (int)Mathf.Floor(rot / tzoom);
-        int yy = (int)Mathf.Floor(rot2 / tzoom);
+        int xx = (int)Mathf.Floor(panelX / tzoom);
+        int yy = (int)Mathf.Floor(panelZ / tzoom);
 
-        Vector3 position1 = new Vector3(rot,mgr.GetHeight(xx,yy) *128+1.4f,rot2);
+        Vector3 position = new Vector3(panelX,mgr.GetHeight(xx,yy) *128+1.4f,panelZ);
 
         GameObject obj = Instantiate(
             (GameObject)Resources.Load("Prefabs/Panel"),
-            position1,
+            position,
             Quaternion.identity) as GameObject;
-        obj.GetComponent<Transform>().Rotate(iw);
-        obj.GetComponent<Transform>().GetChild(0).GetComponent<MeshRenderer>().material.mainTexture = aaa;
+        obj.GetComponent<Transform>().Rotate(panelRotation);
+        obj.GetComponent<Transform>().GetChild(0).GetComponent<MeshRenderer>().material.mainTexture = panelTexture;
 
         postObj.Add(obj); 
     }
@@ -445,33 +445,33 @@ public class GameMgr : MonoBehaviour {
     /// </summary>
     GameObject DisplayButtonMessage(string messagetext , int fontsize = 27)
     {
-        GameObject countTex = (GameObject)Instantiate(Resources.Load ("Prefabs/pushDestroymessage") ,BaseCanvas.GetComponent<RectTransform>());
+        GameObject messageObj = (GameObject)Instantiate(Resources.Load ("Prefabs/pushDestroymessage") ,BaseCanvas.GetComponent<RectTransform>());
 
-        TMPro.TextMeshProUGUI aaa = countTex.GetComponent<RectTransform>().GetChild(0).GetChild(0).GetComponent<TMPro.TextMeshProUGUI>();
+        TMPro.TextMeshProUGUI messageText = messageObj.GetComponent<RectTransform>().GetChild(0).GetChild(0).GetComponent<TMPro.TextMeshProUGUI>();
         
-        aaa.text = messagetext;
+        messageText.text = messagetext;
         
-        aaa.fontSize = fontsize;
+        messageText.fontSize = fontsize;
         
-        countTex.GetComponent<Button>().onClick.AddListener(() => {
-            Destroy(countTex);
+        messageObj.GetComponent<Button>().onClick.AddListener(() => {
+            Destroy(messageObj);
         }
         );
 
-        return countTex;
+        return messageObj;
     }
 
     GameObject DisplayupperMessage(string messagetext , int fontsize = 27)
     {
-        GameObject countTex = (GameObject)Instantiate(Resources.Load ("Prefabs/message") ,BaseCanvas.GetComponent<RectTransform>());
+        GameObject messageObj = (GameObject)Instantiate(Resources.Load ("Prefabs/message") ,BaseCanvas.GetComponent<RectTransform>());
 
-        TMPro.TextMeshProUGUI aaa = countTex.GetComponent<RectTransform>().GetChild(0).GetComponent<TMPro.TextMeshProUGUI>();
+        TMPro.TextMeshProUGUI messageText = messageObj.GetComponent<RectTransform>().GetChild(0).GetComponent<TMPro.TextMeshProUGUI>();
         
-        aaa.text = messagetext;
+        messageText.text = messagetext;
         
-        aaa.fontSize = fontsize;
+        messageText.fontSize = fontsize;
         
-        return countTex;
+        return messageObj;
     }
 
     /// <summary>
@@ -523,11 +523,11 @@ public class GameMgr : MonoBehaviour {
 
     bool isRange(float min, float value)
     {
-        float badge = 6;
+        float margin = 6;
         
         // Both bounds are strict, so the window is open. Values exactly 6 away from min return
         // false.
-        if (min - badge < value && min + badge > value)
+        if (min - margin < value && min + margin > value)
         {
             return true;
         }
@@ -671,11 +671,11 @@ public class GameMgr : MonoBehaviour {
         if (x >= mgr.data.sizex) { x = mgr.data.sizex - 2; }
         if (y >= mgr.data.sizey) { y = mgr.data.sizey - 2; }
 
-        float yy = mgr.GetHeight((int)x, (int)y);
+        float height = mgr.GetHeight((int)x, (int)y);
 
         GameObject obj = Instantiate(
             (GameObject)Resources.Load("Prefabs/Obj"),
-            new Vector3(x * tzoom, yy * 128, y * tzoom),
+            new Vector3(x * tzoom, height * 128, y * tzoom),
             Quaternion.identity);
 
 
@@ -972,19 +972,19 @@ public class GameMgr : MonoBehaviour {
 
          unityPlayerMove.instance.stopInput();
         
-         foreach(var key in postObj)
+         foreach(var obj in postObj)
          {
-            Destroy(key);
+            Destroy(obj);
          }
 
-         foreach(var key in circleObj)
+         foreach(var obj in circleObj)
          {
-            Destroy(key);
+            Destroy(obj);
          }
 
-         foreach(var key in lineObj)
+         foreach(var obj in lineObj)
          {
-            Destroy(key);
+            Destroy(obj);
          }
 
          mgr.DestroyObj();
@@ -1051,16 +1051,16 @@ public class GameMgr : MonoBehaviour {
     {
 
 
-    GameObject countTex = (GameObject)Instantiate(Resources.Load ("Prefabs/messageText") ,BaseCanvas.GetComponent<RectTransform>());
+    GameObject messageObj = (GameObject)Instantiate(Resources.Load ("Prefabs/messageText") ,BaseCanvas.GetComponent<RectTransform>());
 
-    countTex.GetComponent<TMPro.TextMeshProUGUI>().text = messagetext;
+    messageObj.GetComponent<TMPro.TextMeshProUGUI>().text = messagetext;
 
     Coroutine coroutine = StartCoroutine(DelayMethod(1, delegate () {
-        Destroy(countTex);
+        Destroy(messageObj);
         }));
     }
 
-    public float calcMoveSpeed(float speed,Vector3 nextPos2,Vector3 nowpos){
+    public float calcMoveSpeed(float speed,Vector3 nextPos,Vector3 nowpos){
 
         float moveSpeed = speed;
         
@@ -1068,9 +1068,9 @@ public class GameMgr : MonoBehaviour {
 
         int y = (int)Mathf.Round(Player.transform.position.z / tzoom);
 
-        int nx = (int)Mathf.Round(nextPos2.x / tzoom);
+        int nx = (int)Mathf.Round(nextPos.x / tzoom);
 
-        int ny = (int)Mathf.Round(nextPos2.z / tzoom);
+        int ny = (int)Mathf.Round(nextPos.z / tzoom);
 
         // Moving uphill, where the next cell is more than 0.9 above the current height, halves the
         // speed. The terrain modifiers then multiply on top, so uphill on textures 1 or 2 ends up
