@@ -237,7 +237,7 @@ public class GameMgr : MonoBehaviour {
         GameObject obj = Instantiate(
             (GameObject)Resources.Load("Prefabs/Panel"),
             position,
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
         obj.GetComponent<Transform>().Rotate(panelRotation);
         obj.GetComponent<Transform>().GetChild(0).GetComponent<MeshRenderer>().material.mainTexture = panelTexture;
 
@@ -270,7 +270,7 @@ public class GameMgr : MonoBehaviour {
             
             if(chutrial.befchutrialStep == 1 && chutrial.chutrialStep == 2 && unityPlayerMove.instance.inputHorizontal > 0 && chutrial.isPlay == false)
             {
-                Coroutine coroutine = StartCoroutine(DelayMethod(3, delegate () {
+                StartCoroutine(DelayMethod(3, delegate () {
                     chutrial.befchutrialStep ++;
                     chutrial.isPlay = false;
                     Destroy(chutrial.messagewin);
@@ -282,7 +282,7 @@ public class GameMgr : MonoBehaviour {
 
              if(chutrial.befchutrialStep == 2 && chutrial.chutrialStep == 3 && !chutrial.isPlay && unityPlayerMove.instance.inputVertical > 0)
             {
-                Coroutine coroutine = StartCoroutine(DelayMethod(5, delegate () {
+                StartCoroutine(DelayMethod(5, delegate () {
                     chutrial.befchutrialStep ++;
                     chutrial.isPlay = false;
                     Destroy(chutrial.messagewin);
@@ -293,7 +293,7 @@ public class GameMgr : MonoBehaviour {
 
              if(chutrial.befchutrialStep == 3 && chutrial.chutrialStep == 4 && !chutrial.isPlay)
             {
-                Coroutine coroutine = StartCoroutine(DelayMethod(7, delegate () {
+                StartCoroutine(DelayMethod(7, delegate () {
                     chutrial.befchutrialStep ++;
                     chutrial.isPlay = false;
                     Destroy(chutrial.messagewin);
@@ -304,7 +304,7 @@ public class GameMgr : MonoBehaviour {
 
              if(chutrial.befchutrialStep == 4 && chutrial.chutrialStep == 5 && !chutrial.isPlay)
             {
-                Coroutine coroutine = StartCoroutine(DelayMethod(7, delegate () {
+                StartCoroutine(DelayMethod(7, delegate () {
                     chutrial.befchutrialStep ++;
                     chutrial.isPlay = false;
                     Destroy(chutrial.messagewin);
@@ -315,7 +315,7 @@ public class GameMgr : MonoBehaviour {
 
             if(chutrial.befchutrialStep == 5 && chutrial.chutrialStep == 6 && !chutrial.isPlay)
             {
-                Coroutine coroutine = StartCoroutine(DelayMethod(7, delegate () {
+                StartCoroutine(DelayMethod(7, delegate () {
                     chutrial.befchutrialStep ++;
                     chutrial.isPlay = false;
                     Destroy(chutrial.messagewin);
@@ -326,7 +326,7 @@ public class GameMgr : MonoBehaviour {
 
             if(chutrial.befchutrialStep == 6 && chutrial.chutrialStep == 7 && !chutrial.isPlay)
             {
-                Coroutine coroutine = StartCoroutine(DelayMethod(7, delegate () {
+                StartCoroutine(DelayMethod(7, delegate () {
                     chutrial.befchutrialStep ++;
                     chutrial.isPlay = false;
                     Destroy(chutrial.messagewin);
@@ -336,9 +336,9 @@ public class GameMgr : MonoBehaviour {
             }
 
             // Needs nextpostNo above 1, which means checkpoint 1 has been reached.
-            if(chutrial.befchutrialStep == 7 && chutrial.chutrialStep == 8 && !chutrial.isPlay && pl.nextpostNo > 1 && !chutrial.isPlay)
+            if(chutrial.befchutrialStep == 7 && chutrial.chutrialStep == 8 && !chutrial.isPlay && pl.nextpostNo > 1)
             {
-                Coroutine coroutine = StartCoroutine(DelayMethod(1, delegate () {
+                StartCoroutine(DelayMethod(1, delegate () {
                     Destroy(chutrial.messagewin);
                     chutrial.befchutrialStep ++;
                     chutrial.isPlay = false;
@@ -347,9 +347,9 @@ public class GameMgr : MonoBehaviour {
                 chutrial.isPlay = true;
             }
 
-            if(chutrial.befchutrialStep == 8 && chutrial.chutrialStep == 9 && !chutrial.isPlay && !chutrial.isPlay)
+            if(chutrial.befchutrialStep == 8 && chutrial.chutrialStep == 9 && !chutrial.isPlay)
             {
-                Coroutine coroutine = StartCoroutine(DelayMethod(4, delegate () {
+                StartCoroutine(DelayMethod(4, delegate () {
                     Destroy(chutrial.messagewin);
                     chutrial.befchutrialStep ++;
                     chutrial.isPlay = false;
@@ -373,7 +373,7 @@ public class GameMgr : MonoBehaviour {
 
                 // Only step 0 moves befchutrialStep forward by itself. Steps 1 to 8 wait for the
                 // matching checks above, some of which need player input or checkpoint progress.
-                Coroutine coroutine = StartCoroutine(DelayMethod(5, delegate () {
+                StartCoroutine(DelayMethod(5, delegate () {
                     Destroy(chutrial.messagewin);
                     chutrial.befchutrialStep ++;
                     return;
@@ -585,13 +585,13 @@ public class GameMgr : MonoBehaviour {
 
         GameObject countTex = (GameObject)Instantiate(Resources.Load ("Prefabs/CountText") ,BaseCanvas.GetComponent<RectTransform>());
 
-        Coroutine coroutine = StartCoroutine(DelayMethod(1, delegate () {
+        StartCoroutine(DelayMethod(1, delegate () {
 
             countTex.GetComponent<TMPro.TextMeshProUGUI>().text = string.Empty + i--;
             
         }));
 
-        coroutine = StartCoroutine(DelayMethod(2, delegate () {
+        StartCoroutine(DelayMethod(2, delegate () {
 
             countTex.GetComponent<TMPro.TextMeshProUGUI>().text = string.Empty + i--;
 
@@ -599,7 +599,7 @@ public class GameMgr : MonoBehaviour {
 
         // If the game was left during the countdown, the text is removed early and the second-5
         // callback calls Destroy again on the destroyed object.
-        coroutine = StartCoroutine(DelayMethod(3, delegate () {
+        StartCoroutine(DelayMethod(3, delegate () {
 
             if(isStart)
             {
@@ -615,7 +615,7 @@ public class GameMgr : MonoBehaviour {
         
         // The race clock starts only if the game is still running at this point. Otherwise the
         // race stays unstarted.
-        coroutine = StartCoroutine(DelayMethod(4, delegate () {
+        StartCoroutine(DelayMethod(4, delegate () {
 
             if(isStart)
             {
@@ -641,7 +641,7 @@ public class GameMgr : MonoBehaviour {
         
 
         // Removes the countdown text one second after "Go!".
-        coroutine = StartCoroutine(DelayMethod(5, delegate () {
+        StartCoroutine(DelayMethod(5, delegate () {
              
                 Destroy(countTex.gameObject);
             
@@ -803,7 +803,7 @@ public class GameMgr : MonoBehaviour {
             // many hide checks overlap. Each one hides the icon only if the player has moved
             // again, meaning stoptime is at most 3, three seconds later.
             if (pl.stoptime <= 7) {
-                Coroutine coroutine = StartCoroutine(DelayMethod(3, delegate () {
+                StartCoroutine(DelayMethod(3, delegate () {
                     if (pl.stoptime <= 3) {
                         isPlayerIcondisplay = false;
                     }
@@ -966,7 +966,7 @@ public class GameMgr : MonoBehaviour {
             Destroy(chutrial.messagewin);
         }
      
-         Fade.GetComponent<Fade>().FadeOut(2.0f);
+         Fade.FadeOut(2.0f);
 
          unityPlayerMove.instance.returnMenue();
 
@@ -1055,7 +1055,7 @@ public class GameMgr : MonoBehaviour {
 
     messageObj.GetComponent<TMPro.TextMeshProUGUI>().text = messagetext;
 
-    Coroutine coroutine = StartCoroutine(DelayMethod(1, delegate () {
+    StartCoroutine(DelayMethod(1, delegate () {
         Destroy(messageObj);
         }));
     }

@@ -210,27 +210,26 @@ public class Generator : MonoBehaviour {
         float Lx = j + UnityEngine.Random.Range(0f, 1f);
         float Ly = i + UnityEngine.Random.Range(0f, 1f);
 
-        float x = (Lx) / (float)data.tData.heightmapWidth;
-        float y = (Ly) / (float)data.tData.heightmapHeight;
+        float x = Lx / data.tData.heightmapWidth;
+        float y = Ly / data.tData.heightmapHeight;
         // When GameMgr's EvalTree returns true the tree is dropped; it gets heightmap-sample
         // coordinates, row first.
-        bool flag = GameMgr.instance.EvalTree(y * data.tData.heightmapHeight, x * data.tData.heightmapWidth);
-        if(flag) {
+        if(GameMgr.instance.EvalTree(y * data.tData.heightmapHeight, x * data.tData.heightmapWidth)) {
             return;
         }
 
         //예외처리
-        if (x < 0.8 / (float)data.tData.heightmapWidth) {
-            x = 0.8f / (float)data.tData.heightmapWidth;
+        if (x < 0.8 / data.tData.heightmapWidth) {
+            x = 0.8f / data.tData.heightmapWidth;
         }
-        if (y < 0.8 / (float)data.tData.heightmapHeight) {
-            y = 0.8f / (float)data.tData.heightmapHeight;
+        if (y < 0.8 / data.tData.heightmapHeight) {
+            y = 0.8f / data.tData.heightmapHeight;
         }
-        if (x > (data.sizex - 0.8f) / (float)data.tData.heightmapWidth) {       //맵의 끝 x값을 벗어나면
-            x = (data.sizex - 0.8f) / (float)data.tData.heightmapWidth;
+        if (x > (data.sizex - 0.8f) / data.tData.heightmapWidth) {       //맵의 끝 x값을 벗어나면
+            x = (data.sizex - 0.8f) / data.tData.heightmapWidth;
         }
-        if (y > (data.sizey - 0.8f) / (float)data.tData.heightmapHeight) {    //맵의 끝 y값을 벗어나면
-            y = (data.sizey - 0.8f) / (float)data.tData.heightmapHeight;
+        if (y > (data.sizey - 0.8f) / data.tData.heightmapHeight) {    //맵의 끝 y값을 벗어나면
+            y = (data.sizey - 0.8f) / data.tData.heightmapHeight;
         }
 
         newTrees.Add(GetTreeInstance(x, y, h, treeid));       //리스트에 나무 저장
@@ -482,13 +481,13 @@ public class Generator : MonoBehaviour {
                                 Map[i, Mathf.Min(j + 1, data.sizex - 1)] > 0) { //어느한면이라도 0이상이면
                                 if (type == 0) {
                                     if (TextureMap[i, j].grayscale < 0.1f && Map[i, j] == 0) {
-                                        Map[i, j] = (float)h / maxH;
+                                        Map[i, j] = h / maxH;
                                         okflag = true;
                                     }
                                 }
                                 else {
                                     if (TextureMap[i, j].grayscale > 0.9f && Map[i, j] == 0) {
-                                        Map[i, j] = (float)(h + 1) / maxH;
+                                        Map[i, j] = (h + 1) / maxH;
                                         okflag = true;
                                     }
                                 }
@@ -575,10 +574,8 @@ public class Generator : MonoBehaviour {
 
     public int GettextMapInfo(int x, int y) {         //현재 텍스쳐 종류를 얻음 ( ex : 강, 숲, 초원 )
         int cur = 0;             //반환 값
-        // The allocation is replaced by GetAlphamaps' result right away; only layers 0 to 3 are
-        // checked.
-        float[,,] tex = new float[1, 1, 10];        //초기화
-        tex = data.tData.GetAlphamaps(x, y, 1, 1);      //입력받은 좌표의 맵 정보를 얻어냄
+        // Only layers 0 to 3 are checked.
+        float[,,] tex = data.tData.GetAlphamaps(x, y, 1, 1);      //입력받은 좌표의 맵 정보를 얻어냄
 
         for (int i = 0; i < 4; i++) {       //4개의 텍스쳐 중 해당하는 값을 찾음
             // Exact 1 only matches the one-hot weights written by CreateObjectMap; blended cells
