@@ -115,7 +115,7 @@ public class GameMgr : MonoBehaviour {
             // positions.
             float angle = Mathf.Atan2(sData.pos[1].y - sData.pos[0].y, sData.pos[1].x - sData.pos[0].x);
 
-            angle = angle * (180.0f / Mathf.PI);
+            angle = angle * Mathf.Rad2Deg;
 
             triangle.GetComponent<RectTransform>().Rotate(new Vector3(0, 0, 1), angle);
 
@@ -158,7 +158,7 @@ public class GameMgr : MonoBehaviour {
                 if ((lineDistance / 2.0f - 9) > 0) {
                     float lineAngle =  Mathf.Atan2(sData.pos[i].y - sData.pos[i - 1].y, sData.pos[i].x - sData.pos[i - 1].x);
                     
-                    lineAngle = lineAngle * (180.0f / Mathf.PI);
+                    lineAngle = lineAngle * Mathf.Rad2Deg;
 
                     GameObject line = (GameObject)Instantiate(Resources.Load ("Prefabs/line") ,maptex.GetComponent<RectTransform>());
 

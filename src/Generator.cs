@@ -160,7 +160,7 @@ public class Generator : MonoBehaviour {
                     // slopes.
                     float h = GetHeight(j, i) - 1.0f / data.tData.heightmapResolution;
                     GameObject stone = Instantiate(Resources.Load("Prefabs/TerrainObj/stone01") as GameObject,
-                        new Vector3((j * 4 / scale), h * 128, i * 4 / scale), Quaternion.identity);      //조금 아래에 배치 (x,z,y)
+                        new Vector3(j * GameMgr.tzoom, h * 128, i * GameMgr.tzoom), Quaternion.identity);      //조금 아래에 배치 (x,z,y)
                     MapGameObj.Add(stone);          //리스트에 저장
                 }
             }
